@@ -38,4 +38,9 @@ namespace ZALTARA.Views
 
 
     }
+    class WordpressPosts
+    {
+        public string title { get; set; }
+        public string content { get; set; }
+    }
 }

@@ -4,11 +4,9 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 using RestSharp;
-using Ashokjyotisham;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Acr.UserDialogs;
-using ZALTARA.Data;
 
 namespace ZALTARA.Views
 {

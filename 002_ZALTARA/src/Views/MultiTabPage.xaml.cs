@@ -16,7 +16,6 @@ using Xamarin.CommunityToolkit.Extensions;
 
 namespace ZALTARA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MultiTabPage : ContentPage
     {
         public async void GetAPIData(string inputdate, string lat, string lon, double timezone_seconds)

@@ -3,7 +3,6 @@
 namespace ZALTARA.Droid {
 	
 	
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.93")]
 	public partial class Resource {
 		
 		static Resource() {

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZALTARA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MultiTabPage : ContentPage
     {
         internal object LoadDataTemplate()

@@ -1,4 +1,3 @@
-using Ashokjyotisham;
 using Newtonsoft.Json;
 using WordPressPCL.Models;
 using System;

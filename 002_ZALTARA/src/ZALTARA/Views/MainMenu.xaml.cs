@@ -4,7 +4,6 @@ using System.Net.Http;
 using Acr.UserDialogs;
 using Newtonsoft.Json;
 using WordPressPCL.Models;
-using Xamarin.CommunityToolkit.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -90,5 +89,18 @@ namespace ZALTARA.Views
                     break;
             }
         }
+    }
+    class Wordpress
+    {
+        public string source_url { get; set; }
+        public string alt_text { get; set; }
+    }
+    class Menus
+    {
+        public string page { get; set; }
+    }
+    class Slider
+    {
+        public string ImageUrl { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace ZALTARA.Views
 
     public partial class MultiTabPage : ContentPage
     {
-        private object LoadDataTemplate() {
+        private object LoadVargDataTemplate() {
             Label CreateLabel(string path, int column)
             {
                 var label = new Label { TextColor = Color.FromRgb(039, 060, 102), };

@@ -1,10 +1,12 @@
+using System;
+using System.Collections.Generic;
+using ZALTARA.Classes;
 using ZALTARA.Models;
 using System.Timers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using static ZALTARA.MySqliteClient;
 
 namespace ZALTARA.Views
 {
@@ -15,7 +17,7 @@ namespace ZALTARA.Views
         {
             InitializeComponent();
             ActicateTapGesture();
-            Search_Planet.ItemTemplate = new DataTemplate(() =>
+            collection_grahspasht.ItemTemplate = new DataTemplate(() =>
             {
                 Grid grid = new Grid {
                     Padding = new Thickness(30,8,0,0),
@@ -44,7 +46,7 @@ namespace ZALTARA.Views
                 return grid;
 
             });
-            Search_Bhav.ItemTemplate = new DataTemplate(() =>
+            list_chalit.ItemTemplate = new DataTemplate(() =>
             {
                 Grid grid = new Grid();
                 Label startLabel = new Label
@@ -81,7 +83,7 @@ namespace ZALTARA.Views
                 ((INameScope)nameScope).RegisterName("stack1", stackLayout);
                 return frame;
             });
-            Search_Bhavi.ItemTemplate = new DataTemplate(() =>
+            list_karkansha.ItemTemplate = new DataTemplate(() =>
             {
                 Grid grid = new Grid();
                 Label planetLabel = new Label
@@ -118,7 +120,37 @@ namespace ZALTARA.Views
                 ((INameScope)nameScope).RegisterName("stack1", stackLayout);
                 return frame;
             });
+            List_Taara_Chakra.ItemTemplate = new DataTemplate(CreateTaraItemView);
+            Panchadhaa_Maitree.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            Shodash_Varg.ItemTemplate = new DataTemplate(LoadVargDataTemplate);
+            Paarijaat_Maitree.ItemTemplate = CreatePlanetDetailsTemplate();
+            Ashtak_Varg.ItemTemplate = CreateSignPointsTemplate();
+            ListplanetHouseB.ItemTemplate = LoadPhalitDataTemplate();
+            Listplanetconjuctions.ItemTemplate = LoadPhalitDataTemplate();
 
+            birthdatetime = Preferences.Get("store_birthdatetime", "");
+            timezone = Preferences.Get("store_timezone", "");
+            lat = Preferences.Get("store_lat", "");
+            lon = Preferences.Get("store_lon", "");
+            city = Preferences.Get("store_city", "");
+            country = Preferences.Get("store_country", "");
+            GetAPIData(birthdatetime, lat, lon, Convert.ToDouble(timezone) * 60 * 60);
+        }
+
+        public string birthdatetime = "";
+        public string lat = "";
+        public string lon = "";
+        public string timezone = "";
+        public string city = "";
+        public string country = "";
+
+        public static List<mahadasha_base> Mahadashas = new List<mahadasha_base>();
+
+        public static int[] mahadasha_period = { 7, 20, 6, 10, 7, 18, 16, 19, 17 };
+
+        void ActicateTapGesture()
+        {
+            // The mahadasha rows' tap is wired in MultiTabPage.xaml (TapGestureRecognizer_Tapped).
         }
     }
 }

@@ -1,6 +1,4 @@
 using ZALTARA.Models;
-using ZALTARA.Models.DTOs;
-using ZALTARA.ViewModels;
 using Acr.UserDialogs;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -8,14 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace ZALTARA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MultiTabPage : ContentPage
     {
-        public MultiTabPage()
-        {
-            InitializeComponent();
-        }
-
         private static View CreateTaraItemView()
         {
             var stack1 = new StackLayout

@@ -1,6 +1,3 @@
-using ZALTARA.Helpers;
-using ZALTARA.Resources;
-using ZALTARA.ViewModels;
 using System;
 using System.Net.Http;
 using Xamarin.CommunityToolkit.Extensions;
@@ -12,10 +9,7 @@ using ZALTARA.Models;
 using Xamarin.Essentials;
 using ZALTARA.Services;
 using Acr.UserDialogs;
-using ZALTARA.Extra.Interfaces;
 using Newtonsoft.Json;
-using ZALTARA.Extra.ResponseModels;
-using ZALTARA.Extra;
 
 namespace ZALTARA.Views
 {
@@ -30,7 +24,7 @@ namespace ZALTARA.Views
                 "\nPlace - "+ country+","+city+
                 "\nLatitude -"+ lat +
                 "\nLongitude -"+ lon +
-                "\nMy Ref ID - "+Preferences.Get("UserId",0);
+                "\nMy Ref ID - "+Preferences.Get("ID",0);
             
             Launcher.OpenAsync (url);
         }

@@ -1,6 +1,4 @@
 using ZALTARA.Classes;
-using ZALTARA.Model;
-using ZALTARA.ViewModel;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -14,7 +12,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static ZALTARA.ViewModel.MainViewModel;
 
 
 namespace ZALTARA.Views

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZALTARA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MultiTabPage : ContentPage
     {
 		#region Methods
@@ -18,7 +17,7 @@ namespace ZALTARA.Views
 		/// <summary>
 		/// Returns the data template for the list rows (description, effect and source)
 		/// </summary>
-		private DataTemplate LoadDataTemplate()
+		private DataTemplate LoadPhalitDataTemplate()
 		{
 			return new DataTemplate(() =>
 			{
@@ -28,24 +27,21 @@ namespace ZALTARA.Views
 					Padding = new Thickness(0, 15, 5, 0),
 					Children =
 					{
-						new Label
+						WithTextBinding(new Label
 						{
-							Text = new Binding ("description"),
 							TextColor = Color.Black,
 							HorizontalOptions = LayoutOptions.Center,
 							FontSize = Device.GetNamedSize (NamedSize.Large, typeof (Label)),
 							FontAttributes = FontAttributes.Bold
-						},
-						new Label
+						}, "description"),
+						WithTextBinding(new Label
 						{
-							Text = new Binding ("effect")
-						},
-						new Label
+						}, "effect"),
+						WithTextBinding(new Label
 						{
-							Text = new Binding ("source"),
 							HorizontalOptions = LayoutOptions.End,
 							Margin = new Thickness (0, 10, 20, 10)
-						}
+						}, "source")
 					}
 				};
 				Grid.SetRow(stack.Children[0], 1);
