@@ -732,6 +732,7 @@ namespace Xamarin.Forms
         public static readonly Color Pink = FromHex("#FFC0CB");
         public static readonly Color LightPink = FromHex("#FFB6C1");
         public static readonly Color Red = FromHex("#FF0000");
+        public static readonly Color Orange = FromHex("#FFA500");
         public static readonly Color OrangeRed = FromHex("#FF4500");
         public static readonly Color Green = FromHex("#008000");
         public static readonly Color Blue = FromHex("#0000FF");

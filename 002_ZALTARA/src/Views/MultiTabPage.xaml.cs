@@ -153,8 +153,8 @@ namespace ZALTARA.Views
                 int cur_nakshatra_no = AllPlanets[1].nakshatra_no;
                 int curnakshara_seq = (27 + cur_nakshatra_no) % 9;
                 int birth_mahadasha_period = mahadasha_period[curnakshara_seq];
-                int next_nakshatra = (cur_nakshatra_no + 1) % 27;
-                int next_nakshatra_deg = (next_nakshatra * 360) / 27;
+                int next_nakshatra = cur_nakshatra_no + 1;
+                double next_nakshatra_deg = (next_nakshatra * 360.0) / 27;
                 double cur_mahadasha_max_diff = (next_nakshatra_deg - cur_moon);
                 double cur_mahadasha_years = (cur_mahadasha_max_diff * Convert.ToDouble(birth_mahadasha_period)) / 13.33;
 
