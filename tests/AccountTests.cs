@@ -12,7 +12,7 @@ using ZALTARA.Views;
 
 public class AccountTests
 {
-    public static string NewUser() => "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+    internal static string NewUser() => "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
     static string Hex(string text) => clsEncryptDecrypt.Convert_StringvalueToHexvalue(text, Encoding.Unicode);
 
@@ -21,7 +21,7 @@ public class AccountTests
         return API.getdatafromapi("https://api.astro-portal.example/api/Asjloginnews?username=" + Hex(username) + "&password=" + Hex(password), new asjloginnew()).Count;
     }
 
-    public static void Register(Page page, string name, string phone, string password, string username)
+    internal static void Register(Page page, string name, string phone, string password, string username)
     {
         Host.Named<Entry>(page, "txtname").Text = name;
         Host.Named<Entry>(page, "txtphone").Text = phone;
@@ -31,7 +31,7 @@ public class AccountTests
     }
 
     // Registers through the app's Register page and signs in through its Login page; the app is then on Layout_page.
-    public static Layout_page SignIn(string username, string password)
+    internal static Layout_page SignIn(string username, string password)
     {
         Host.Reset();
         Host.Start();

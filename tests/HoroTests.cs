@@ -12,7 +12,7 @@ public class HoroTests
     static TabbedpPageContainer Home() => (TabbedpPageContainer)((Layout_page)Host.Shown).CurrentPage;
 
     // Fills NewDataPage as a user would and presses Save.
-    public static NewDataPage Save(string name, int day, int month, int year, TimeSpan time, string city)
+    internal static NewDataPage Save(string name, int day, int month, int year, TimeSpan time, string city)
     {
         var page = (NewDataPage)Home().Children[1];
         Host.Named<Entry>(page, "txtusername").Text = name;

@@ -38,7 +38,7 @@ namespace Xamarin.Essentials
 
     public enum NetworkAccess { Unknown, None, Local, ConstrainedInternet, Internet }
 
-    public enum ConnectionProfile { Unknown, Bluetooth, Cellular, Ethernet, WiFi }
+    public enum ConnectionProfile { Unknown, WiFi }
 
     public static class Connectivity
     {

@@ -175,7 +175,6 @@ namespace Xamarin.Forms
 
     public class TapGestureRecognizer : GestureRecognizer
     {
-        public int NumberOfTapsRequired { get; set; } = 1;
         public event EventHandler Tapped;
 
         public void SendTapped(View sender) => Tapped?.Invoke(sender, EventArgs.Empty);
@@ -285,7 +284,6 @@ namespace Xamarin.Forms
 
     public class Picker : View
     {
-        public string Title { get; set; }
         public IList<string> Items { get; } = new List<string>();
         public int SelectedIndex { get; set; } = -1;
         public object SelectedItem => SelectedIndex < 0 ? null : Items[SelectedIndex];
@@ -529,8 +527,6 @@ namespace Xamarin.Forms
 
     public class ShellContent : Element
     {
-        public string Title { get; set; }
-        public string Route { get; set; }
         public DataTemplate ContentTemplate { get; set; }
         public Page Content { get; set; }
     }
@@ -616,7 +612,7 @@ namespace Xamarin.Forms
         public static void Register<T>() where T : class => registered.Add(typeof(T));
     }
 
-    public enum NamedSize { Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption }
+    public enum NamedSize { Default, Micro, Small, Medium, Large, Body }
 
     public static class Device
     {
@@ -689,13 +685,10 @@ namespace Xamarin.Forms
 
         LayoutOptions(string name) { this.name = name; }
 
-        public static readonly LayoutOptions Start = new LayoutOptions("Start");
         public static readonly LayoutOptions Center = new LayoutOptions("Center");
         public static readonly LayoutOptions End = new LayoutOptions("End");
         public static readonly LayoutOptions Fill = new LayoutOptions("Fill");
-        public static readonly LayoutOptions StartAndExpand = new LayoutOptions("StartAndExpand");
         public static readonly LayoutOptions CenterAndExpand = new LayoutOptions("CenterAndExpand");
-        public static readonly LayoutOptions EndAndExpand = new LayoutOptions("EndAndExpand");
         public static readonly LayoutOptions FillAndExpand = new LayoutOptions("FillAndExpand");
 
         public override string ToString() => name;
