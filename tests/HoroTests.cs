@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -26,8 +27,8 @@ public class HoroTests
         return page;
     }
 
-    static int RecordsOnServer() =>
-        API.getdatafromapi("https://api.horoscope-records.example/api/hororecordsnews?userid=" + Preferences.Get("ID", 0), new Horo()).Count;
+    static List<Horo> RecordsOnServer() =>
+        API.getdatafromapi("https://api.horoscope-records.example/api/hororecordsnews?userid=" + Preferences.Get("ID", 0), new Horo());
 
     [Fact]
     public void NewHoroscopeIsSavedForTheSignedInUser()
@@ -47,7 +48,7 @@ public class HoroTests
         Assert.Equal("Nepal", Host.Named<Label>(page, "txtccode").Text);
         Assert.Equal("5.75", Host.Named<Label>(page, "txttimezone").Text);
 
-        Horo saved = API.getdatafromapi("https://api.horoscope-records.example/api/hororecordsnews?userid=" + Preferences.Get("ID", 0), new Horo()).Single();
+        Horo saved = RecordsOnServer().Single();
         Assert.Equal(("Meera", "05-03-1990", "14:30:00", "Nepal", "Kathmandu", 5.75), (saved.name, saved.dob, saved.time, saved.country, saved.city, saved.timezone));
     }
 
@@ -60,7 +61,7 @@ public class HoroTests
         Save("Meera", 5, 3, 1990, new TimeSpan(14, 30, 0), "Atlantis");
 
         Assert.Same(shell, Host.Shown);
-        Assert.Equal(0, RecordsOnServer());
+        Assert.Empty(RecordsOnServer());
     }
 
     [Fact]
