@@ -142,8 +142,18 @@ public class AccountTests
         Host.Named<Button>(shell.CurrentPage, "no").SendClicked();
         Assert.IsType<Layout_page>(Host.Shown);
 
+        // With no ID stored nobody's account is deleted, and the app says it failed.
+        int id = Preferences.Get("ID", 0);
+        Preferences.Set("ID", "");
         shell = (Layout_page)Host.Shown;
         shell.CurrentItem = shell.Items.OfType<FlyoutItem>().First(i => i.Title == "Delete Account");
+        int mark = Host.Mark();
+        Host.Named<Button>(shell.CurrentPage, "dlt").SendClicked();
+        Host.WaitFor(() => Host.PrintedSince(mark).Contains("ALERT Failed: Something went wrong"));
+        Assert.Same(shell, Host.Shown);
+        Assert.Equal(1, UsersOnServer(username, "secret"));
+
+        Preferences.Set("ID", id);
         Host.Named<Button>(shell.CurrentPage, "dlt").SendClicked();
         Host.WaitFor(() => Host.Shown is Register_page);
 

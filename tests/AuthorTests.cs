@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using BellaTix.Views;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
@@ -91,6 +93,26 @@ public class AuthorTests
         var carousel = Host.Named<CarouselView>(page, "carouseltestimonials");
         Host.WaitFor(() => carousel.LogicalChildren.Any());
         Assert.All(carousel.LogicalChildren, row => Assert.Contains("Testimonials", Host.All(row).OfType<Label>().First().Text));
+    }
+
+    [Fact]
+    public void PagesSayWhenTheirServerCannotBeReached()
+    {
+        Host.Reset();
+        Preferences.Set("ID", 3);
+        int mark = Host.Mark();
+        IWebProxy proxy = HttpClient.DefaultProxy;
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+        try
+        {
+            Assert.IsType<Layout_page>(Host.Start());
+            _ = new Page[] { new MainMenu(), new Biography(), new Books(), new Poetry(), new Articles(), new Testimonials() };
+            Host.WaitFor(() => Host.PrintedSince(mark).Split("ALERT Failed: Something went wrong. Please try again").Length == 8);
+        }
+        finally
+        {
+            HttpClient.DefaultProxy = proxy;
+        }
     }
 
     [Fact]

@@ -53,15 +53,36 @@ public class HoroTests
     }
 
     [Fact]
-    public void UnknownCitySavesNothing()
+    public void UnknownPlaceOrImpossibleDateSavesNothingAndSaysWhy()
     {
         AccountTests.SignIn(AccountTests.NewUser(), "secret");
         var shell = Host.Shown;
+        int mark = Host.Mark();
 
-        Save("Meera", 5, 3, 1990, new TimeSpan(14, 30, 0), "Atlantis");
-
+        foreach (string city in new[] { "Atlantis", null })
+        {
+            Save("Meera", 5, 3, 1990, new TimeSpan(14, 30, 0), city);
+            Host.WaitFor(() => Host.PrintedSince(mark).EndsWith("LOADING hidden\nALERT Error: Error getting Lat/Lon for gven address..  [Ok]\n"));
+            mark = Host.Mark();
+        }
+        Save("Meera", 5, 3, 1990, new TimeSpan(14, 30, 0), "McMurdo Station");
+        Host.WaitFor(() => Host.PrintedSince(mark).Contains("ALERT Error: Timezone not found for Antarctica"));
+        foreach (int day in new[] { 0, 30 })
+        {
+            mark = Host.Mark();
+            Save("Meera", day, 2, 1990, new TimeSpan(14, 30, 0), "Delhi");
+            Host.WaitFor(() => Host.PrintedSince(mark).Contains("ALERT Error: Please select a real date of birth"));
+        }
         Assert.Same(shell, Host.Shown);
         Assert.Empty(RecordsOnServer());
+
+        // A record with an impossible date, as the page saved them before, does not open.
+        API.Insert_PostMethod("https://api.horoscope-records.example/api/hororecordsnews/", "{\"userid\":" + Preferences.Get("ID", 0) + ",\"name\":\"Meera\",\"dob\":\"30-02-1990\",\"time\":\"14:30:00\"}");
+        Element row = Host.Named<CollectionView>(new SavedDataPage(), "stackalldata").LogicalChildren.Single();
+        var stack = (StackLayout)row.FindByName("stack1");
+        ((TapGestureRecognizer)stack.GestureRecognizers[0]).SendTapped(stack);
+        Assert.Contains("ALERT Error: Date of birth 30-02-1990 is not a real date", Host.PrintedSince(mark));
+        Assert.Same(shell, Host.Shown);
     }
 
     [Fact]

@@ -129,7 +129,7 @@ async Task Serve(TcpClient c)
             if (path == "/api/hororecordsnews" && method == "GET") return Ok(horos.Where(r => (string)r["userid"] == Q("userid")));
             if (path == "/api/hororecordsnews" && method == "POST") return Ok(Add(horos, ref horoId));
             if (path == "/api/citylocation" && Q("country") == null)
-                return Ok(places.GroupBy(p => (string)p["country"]).Select(g => new { country = g.Key, timezone = (double)g.First()["timezone"] }));
+                return Ok(places.Where(p => p["timezone"] != null).GroupBy(p => (string)p["country"]).Select(g => new { country = g.Key, timezone = (double)g.First()["timezone"] }));
             var p = places.FirstOrDefault(p => Same(p["country"], Q("country")) && Same(p["city"], Q("city")));
             if (path == "/api/citylocation" && p != null)
                 return Ok(new { country = (string)p["country"], city = (string)p["city"], latitude = (string)p["latitude"], longitude = (string)p["longitude"], timezone = (string)p["timezone"] });

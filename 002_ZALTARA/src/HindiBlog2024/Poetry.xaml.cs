@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WordPressPCL.Models;
@@ -18,21 +19,26 @@ namespace ZALTARA.Views
 
         public async void Getwpmedia()
         {
-
-            string url = "https://www.blog.example/wp-json/wp/v2/posts?categories=296";
-            var client = new System.Net.Http.HttpClient();
-
-            var response = await client.GetAsync(url);
-            string contactsJson = await response.Content.ReadAsStringAsync();
-            var Postsdata = JsonConvert.DeserializeObject<List<WordPressPCL.Models.Post>>(contactsJson);
-
-            var Poetry = new List<WordpressPosts>();
-            for (int i = 0; i < Postsdata.Count; i++)
+            try
             {
-                Poetry.Add(new WordpressPosts() { title = Postsdata[i].Title.Rendered, content = Postsdata[i].Content.Rendered });
-            }
-            caroselpoetry.ItemsSource = Poetry;
+                string url = "https://www.blog.example/wp-json/wp/v2/posts?categories=296";
+                var client = new System.Net.Http.HttpClient();
 
+                var response = await client.GetAsync(url);
+                string contactsJson = await response.Content.ReadAsStringAsync();
+                var Postsdata = JsonConvert.DeserializeObject<List<WordPressPCL.Models.Post>>(contactsJson);
+
+                var Poetry = new List<WordpressPosts>();
+                for (int i = 0; i < Postsdata.Count; i++)
+                {
+                    Poetry.Add(new WordpressPosts() { title = Postsdata[i].Title.Rendered, content = Postsdata[i].Content.Rendered });
+                }
+                caroselpoetry.ItemsSource = Poetry;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+            }
         }
 
 

@@ -18,9 +18,15 @@ namespace ZALTARA.Views
 		{
 			UserDialogs.Instance.ShowLoading("Deleting account...");
 			await Task.Delay(5000);
-			int userId = Preferences.Get("ID", 2);
+			int userId = Preferences.Get("ID", 0);
 			API.Delete("https://api.portal.example/api/LoginNews/" + userId);
 			string result = Preferences.Get("Delete", "");
+			if (result == "")
+			{
+				UserDialogs.Instance.HideLoading();
+				await DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+				return;
+			}
 			Preferences.Set("ID", "");
 			Preferences.Set("UserName", "");
 			UserDialogs.Instance.ShowLoading("Deleting account Successful");

@@ -28,10 +28,11 @@ namespace ZALTARA
             return response.Content;
         }
 
+        // DELETE: the answer's text in Preferences "Delete", or "" when it failed.
         public static void Delete(string url)
         {
             RestResponse response = new RestClient().Execute(new RestRequest(url, Method.Delete));
-            Preferences.Set("Delete", response.Content);
+            Preferences.Set("Delete", response.IsSuccessful ? response.Content : "");
         }
     }
 }

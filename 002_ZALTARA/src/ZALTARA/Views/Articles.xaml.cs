@@ -22,35 +22,42 @@ namespace ZALTARA.Views
     }
         public async void Getwpmedia()
         {
-            var url = "https://news.example/wp-json/wp/v2/posts?categories=177";
-          
-
-            var client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(url);
-
-            string contactsJson = await response.Content.ReadAsStringAsync();
-            var Postsdata  = JsonConvert.DeserializeObject<List<Post>>(contactsJson);
-
-            var job = new List<Wordpress1>();
-            for (int i = 0; i < Postsdata.Count; i++)
+            try
             {
-                var image = Postsdata[i].FeaturedMedia.Value.ToString();
-                var response1 = await client.GetAsync("https://news.example/wp-json/wp/v2/media/" + image);
-                string contactsJson1 = await response1.Content.ReadAsStringAsync();
-                var Postsdata1 = JsonConvert.DeserializeObject<MediaItem>(contactsJson1);
-                string featuredimg = Postsdata1.SourceUrl;
+                var url = "https://news.example/wp-json/wp/v2/posts?categories=177";
 
-                job.Add(new Wordpress1()
+
+                var client = new HttpClient();
+                HttpResponseMessage response = await client.GetAsync(url);
+
+                string contactsJson = await response.Content.ReadAsStringAsync();
+                var Postsdata  = JsonConvert.DeserializeObject<List<Post>>(contactsJson);
+
+                var job = new List<Wordpress1>();
+                for (int i = 0; i < Postsdata.Count; i++)
                 {
+                    var image = Postsdata[i].FeaturedMedia.Value.ToString();
+                    var response1 = await client.GetAsync("https://news.example/wp-json/wp/v2/media/" + image);
+                    string contactsJson1 = await response1.Content.ReadAsStringAsync();
+                    var Postsdata1 = JsonConvert.DeserializeObject<MediaItem>(contactsJson1);
+                    string featuredimg = Postsdata1.SourceUrl;
 
-                    title = Postsdata[i].Title.Rendered,
-                    featuredImage = featuredimg,
-                    content = Postsdata[i].Content.Rendered,
-                    id = (int)Postsdata[i].Id
+                    job.Add(new Wordpress1()
+                    {
 
-                });
+                        title = Postsdata[i].Title.Rendered,
+                        featuredImage = featuredimg,
+                        content = Postsdata[i].Content.Rendered,
+                        id = (int)Postsdata[i].Id
+
+                    });
+                }
+                Collwordpress.ItemsSource = job;
             }
-            Collwordpress.ItemsSource = job;
+            catch (Exception)
+            {
+                await DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+            }
         }
 
 

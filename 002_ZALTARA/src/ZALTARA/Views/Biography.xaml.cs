@@ -19,15 +19,22 @@ namespace ZALTARA.Views
         }
         public async void Getwpmedia()
         {
-            var url = "https://site.example/wp-json/wp/v2/posts/1028";
-            HttpClient client = new HttpClient();
-            var response = await client.GetAsync(url);
-            string ContactsJson = await response.Content.ReadAsStringAsync();
-            var Postsdata = JsonConvert.DeserializeObject<WordPressPCL.Models.Post>(ContactsJson);
+            try
+            {
+                var url = "https://site.example/wp-json/wp/v2/posts/1028";
+                HttpClient client = new HttpClient();
+                var response = await client.GetAsync(url);
+                string ContactsJson = await response.Content.ReadAsStringAsync();
+                var Postsdata = JsonConvert.DeserializeObject<WordPressPCL.Models.Post>(ContactsJson);
 
-            Imgbio.Source = "https://www.site.example/wp-content/uploads/2017/11/Img_3_2-300x300.jpg";
-            Titlebio.Text = Postsdata.Title.Rendered;
-            Contentbio.Text = Postsdata.Content.Rendered;
+                Imgbio.Source = "https://www.site.example/wp-content/uploads/2017/11/Img_3_2-300x300.jpg";
+                Titlebio.Text = Postsdata.Title.Rendered;
+                Contentbio.Text = Postsdata.Content.Rendered;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+            }
         }
     }
 }

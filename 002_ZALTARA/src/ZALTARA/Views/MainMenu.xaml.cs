@@ -31,7 +31,8 @@ namespace ZALTARA.Views
             // Set up a timer to cycle through the images
             Device.StartTimer(TimeSpan.FromSeconds(8), () =>
             {
-                CarouselImage.Position = (CarouselImage.Position + 1) % Imagecol1.Count;
+                if (CarouselImage.ItemsSource is List<Wordpress> media && media.Count > 0)
+                    CarouselImage.Position = (CarouselImage.Position + 1) % media.Count;
 
                 return true; // Continue the timer
             });
@@ -52,13 +53,20 @@ namespace ZALTARA.Views
 
         public async void Getwpmedia()
         {
-            string url = "https://wp-site.example/wp-json/wp/v2/media?search=sample";
-            var client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(url);
-            string contactsJson = await response.Content.ReadAsStringAsync();
+            try
+            {
+                string url = "https://wp-site.example/wp-json/wp/v2/media?search=sample";
+                var client = new HttpClient();
+                HttpResponseMessage response = await client.GetAsync(url);
+                string contactsJson = await response.Content.ReadAsStringAsync();
 
-            List<Wordpress> _post1 = JsonConvert.DeserializeObject<List<Wordpress>>(contactsJson);
-            CarouselImage.ItemsSource = _post1;
+                List<Wordpress> _post1 = JsonConvert.DeserializeObject<List<Wordpress>>(contactsJson);
+                CarouselImage.ItemsSource = _post1;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+            }
         }
 
         async void TapGestureRecognizer_Tapped(object sender, EventArgs e)

@@ -19,7 +19,7 @@ namespace ZALTARA.Views
         {
             try
             {
-                if (!string.IsNullOrEmpty(txtpass.Text) && !string.IsNullOrEmpty(txtphone.Text) && !string.IsNullOrEmpty(usernameEntry.Text))
+                if (!string.IsNullOrEmpty(txtname.Text) && !string.IsNullOrEmpty(txtpass.Text) && !string.IsNullOrEmpty(txtphone.Text) && !string.IsNullOrEmpty(usernameEntry.Text))
                 {
                     var data = new asjloginnew();
                     var dto = new asjloginnew();
@@ -42,7 +42,7 @@ namespace ZALTARA.Views
                         string final2 = API.Insert_PostMethod("https://api.registration.example/api/Asjloginnews", jsondata1);
                         DisplayAlert("Success", "Your are registered successfully, You may sign in now", "OK");
                         Preferences.Set("Username", dto.Username);
-                        Preferences.Set("ID", dto.id);
+                        Preferences.Set("ID", JsonConvert.DeserializeObject<asjloginnew>(final2).id);
                         Application.Current.MainPage = new Login_page();
                     }
                 }

@@ -114,7 +114,7 @@ namespace ZALTARA.Views
 
 
 
-        public async void gettimezone(string country)
+        public async Task gettimezone(string country)
         {
             HttpClient client = new HttpClient();
 
@@ -124,7 +124,15 @@ namespace ZALTARA.Views
 
             Listcountry = JsonConvert.DeserializeObject<List<countries>>(contactsJson);
 
-            timezone = Listcountry.Find(x => x.country == country).timezone;
+            countries found = Listcountry.Find(x => x.country == country);
+
+            if (found == null)
+            {
+                txttimezone.Text = "";
+                return;
+            }
+
+            timezone = found.timezone;
 
             txttimezone.Text = timezone.ToString();
 
@@ -139,19 +147,18 @@ namespace ZALTARA.Views
 
         public async Task GetCityCountry(string url)
         {
-            var locations = await Geocoding.GetLocationsAsync(txtcitycountry.Text);
-
-            var location = locations?.FirstOrDefault();
-
-
-            if (location != null)
-            {
-                Console.WriteLine($"Latitude: {location.Latitude}, Longitude: {location.Longitude}, Altitude: {location.Altitude}");
-            }
-
             try
 
             {
+                var locations = await Geocoding.GetLocationsAsync(txtcitycountry.Text);
+
+                var location = locations?.FirstOrDefault();
+
+
+                if (location != null)
+                {
+                    Console.WriteLine($"Latitude: {location.Latitude}, Longitude: {location.Longitude}, Altitude: {location.Altitude}");
+                }
 
 
                 var lat = location.Latitude;
@@ -174,6 +181,7 @@ namespace ZALTARA.Views
 
                 // Handle exception that may have occurred in geocoding
 
+                await DisplayAlert("Error", "Error getting Lat/Lon for gven address.. ", "Ok");
             }
 
             Acr.UserDialogs.UserDialogs.Instance.HideLoading();
@@ -185,46 +193,48 @@ namespace ZALTARA.Views
         {
             Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Loading city data...");
 
-            var locations = await Geocoding.GetLocationsAsync(txtcitycountry.Text.Trim());
+            Location location = null;
 
-            var location = locations?.FirstOrDefault();
+            try
+
+            {
+                var locations = await Geocoding.GetLocationsAsync(txtcitycountry.Text.Trim());
+
+                location = locations?.FirstOrDefault();
+
+                var lat = location.Latitude;
+
+                var lon = location.Longitude;
+
+
+
+
+            }
+
+            catch (FeatureNotSupportedException fnsEx)
+
+            {
+                // Handle not supported on device exception
+
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+
+                await DisplayAlert("Error", "Device Error! Please try again... ", "Ok");
+
+            }
+
+            catch (Exception ex)
+
+            {
+                // Handle exception that may have occurred in geocoding
+
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+
+                await DisplayAlert("Error", "Error getting Lat/Lon for gven address.. ", "Ok");
+
+            }
 
             if (location != null)
             {
-
-
-                try
-
-                {
-
-
-                    var lat = location.Latitude;
-
-                    var lon = location.Longitude;
-
-
-
-
-                }
-
-                catch (FeatureNotSupportedException fnsEx)
-
-                {
-                    // Handle not supported on device exception
-
-                    await DisplayAlert("Error", "Device Error! Please try again... ", "Ok");
-
-                }
-
-                catch (Exception ex)
-
-                {
-                    // Handle exception that may have occurred in geocoding
-
-                    await DisplayAlert("Error", "Error getting Lat/Lon for gven address.. ", "Ok");
-
-                }
-
                 var placemarks = await Geocoding.GetPlacemarksAsync(location.Latitude, location.Longitude);
 
                 var placemark = placemarks?.FirstOrDefault();
@@ -241,7 +251,7 @@ namespace ZALTARA.Views
 
                 city = txtcitycountry.Text;
 
-                gettimezone(Country);
+                await gettimezone(Country);
 
                 txtccode.Text = Country;
 
@@ -249,7 +259,11 @@ namespace ZALTARA.Views
 
                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
 
-
+                if (txttimezone.Text == "")
+                {
+                    await DisplayAlert("Error", "Timezone not found for " + Country, "Ok");
+                    return;
+                }
 
                 Horo hororecord = new Horo();
                 int userID = Xamarin.Essentials.Preferences.Get("ID", 0);
@@ -268,7 +282,13 @@ namespace ZALTARA.Views
                 }
 
 
-                var selecteddate = date0.SelectedItem.ToString() + "-" + monthno + "-" + year0.SelectedItem.ToString();
+                var selecteddate = date0.SelectedItem + "-" + monthno + "-" + year0.SelectedItem;
+
+                if (!DateTime.TryParseExact(selecteddate, "dd-MM-yyyy", provider, DateTimeStyles.None, out _))
+                {
+                    await DisplayAlert("Error", "Please select a real date of birth", "Ok");
+                    return;
+                }
 
                 hororecord.dob = selecteddate;
 

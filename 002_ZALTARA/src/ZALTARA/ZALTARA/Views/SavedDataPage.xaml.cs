@@ -48,12 +48,19 @@ namespace ZALTARA.Views
             int userid = Preferences.Get("ID", 0);
             
             Horo horoobj = new Horo();
-            var result = API.getdatafromapi<Horo>("https://api.astro-records.example/api/hororecordsNews?userid=" + userid.ToString(), horoobj);
+            try
+            {
+                var result = API.getdatafromapi<Horo>("https://api.astro-records.example/api/hororecordsNews?userid=" + userid.ToString(), horoobj);
 
-            noOfHoro = result.Count();
-            
-            horo.Text = "Total horoscope created = " + noOfHoro.ToString();
-            stackalldata.ItemsSource = result;
+                noOfHoro = result.Count();
+
+                horo.Text = "Total horoscope created = " + noOfHoro.ToString();
+                stackalldata.ItemsSource = result;
+            }
+            catch (Exception)
+            {
+                DisplayAlert("Failed", "Something went wrong. Please try again", "OK");
+            }
         }
 
 
@@ -66,7 +73,11 @@ namespace ZALTARA.Views
 
             var lbldob = (Label)w.FindByName("lbldob");
             Preferences.Set("UserDob", lbldob.Text);
-            DateTime dateTime = DateTime.ParseExact(lbldob.Text, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+            if (!DateTime.TryParseExact(lbldob.Text, "dd-MM-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime))
+            {
+                DisplayAlert("Error", "Date of birth " + lbldob.Text + " is not a real date", "Ok");
+                return;
+            }
 
             var lbltime = (Label)w.FindByName("lbltime");
             Preferences.Set("UserTime", lbltime.Text);
