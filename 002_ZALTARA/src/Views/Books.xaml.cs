@@ -24,20 +24,21 @@ namespace ZALTARA.Views
 
         public async void Getwpmedia()
         {
+
+            Xamarin.Forms.Image bookimage = new Xamarin.Forms.Image
+            {
+                Source = "book1.jpg"
+            };
+            Xamarin.Forms.Image bookimage1 = new Xamarin.Forms.Image
+            {
+                Source = "book2.jpeg"
+            };
+            Xamarin.Forms.Image bookimage3 = new Xamarin.Forms.Image
+            {
+                Source = "book3.jpeg"
+            };
             try
             {
-                Xamarin.Forms.Image bookimage = new Xamarin.Forms.Image
-                {
-                    Source = "book1.jpg"
-                };
-                Xamarin.Forms.Image bookimage1 = new Xamarin.Forms.Image
-                {
-                    Source = "book2.jpeg"
-                };
-                Xamarin.Forms.Image bookimage3 = new Xamarin.Forms.Image
-                {
-                    Source = "book3.jpeg"
-                };
                 string url = "https://www.books-site.example/wp-json/wp/v2/posts?categories=296";       
                 HttpClient client = new HttpClient();
                 var response = await client.GetAsync(url);
@@ -47,7 +48,7 @@ namespace ZALTARA.Views
                 List<WordpressPosts> Books = new List<WordpressPosts>();
                 for (int i= 0; i< Postsdata.Count; i++) 
                 { 
-
+            
                 Books.Add(new WordpressPosts { title= Postsdata[i].Title.Rendered, content = Postsdata[i].Content.Rendered });
                 }
             }
