@@ -10,7 +10,7 @@ namespace ZALTARA.Views
         {
             return new Frame()
             {
-                BorderColor = (Color)Xamarin.Forms.Color.FromRgba(39, 60, 102, 255),
+                BorderColor = Color.FromRgb(39, 60, 102),
                 BackgroundColor = Color.Pink,
                 Content = new StackLayout()
                 {
@@ -22,54 +22,54 @@ namespace ZALTARA.Views
                             Children =
                             {
                                 { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "planet"), 0, 0 },
                                 { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "sun"), 1, 0 },
                                  { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "moon"), 2, 0 },
                                   { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "mars"), 3, 0 },
                                   { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "mercury"), 4, 0 },
                                   { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "jupiter"), 5, 0 },
                                   { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "venus"), 6, 0 },
                                     { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "saturn"), 7, 0 },
                                     { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "rahu"), 8, 0 },
                                     { WithTextBinding(new Label(){
-                                     FontSize=(double)new FontSizeConverter().ConvertFromInvariantString("Micro"),
-                                     FontAttributes=(FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
-                                     TextColor=Xamarin.Forms.Color.FromRgba(39, 60, 102, 255)
+                                     FontSize=Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
+                                     FontAttributes=FontAttributes.Bold,
+                                     TextColor=Color.FromRgb(39, 60, 102)
                                     }, "ketu"), 9, 0 },
                             }
                         }

@@ -39,7 +39,7 @@ namespace ZALTARA.Views
                 Label RashiLabelValue1 = new Label
                 {
                     Padding = new Thickness(2, 0, 0, 0),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold"),
+                    FontAttributes = FontAttributes.Bold,
                     TextColor = Color.FromRgb(39, 60, 102)
                 };
                 Grid.SetRow(RashiLabelValue1, 0);
@@ -65,7 +65,7 @@ namespace ZALTARA.Views
                 {
                     Padding = new Thickness(2, 0, 0, 0),
                     TextColor = Color.FromRgb(39, 60, 102),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold")
+                    FontAttributes = FontAttributes.Bold
                 };
                 Grid.SetRow(RashiLabelValue2, 1);
                 Grid.SetColumn(RashiLabelValue2, 1);
@@ -89,7 +89,7 @@ namespace ZALTARA.Views
                 {
                     Padding = new Thickness(2, 0, 0, 0),
                     TextColor = Color.FromRgb(39, 60, 102),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold")
+                    FontAttributes = FontAttributes.Bold
                 };
                 Grid.SetRow(RashiLabelValue4, 2);
                 Grid.SetColumn(RashiLabelValue4, 1);
@@ -118,7 +118,7 @@ namespace ZALTARA.Views
                 {
                     Padding=new Thickness(0, 0, 0, 0),
                     TextColor = Color.FromRgb(39, 60, 102),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold")
+                    FontAttributes = FontAttributes.Bold
                 };
                 Grid.SetRow(RashiLabelValue5, 3);
                 Grid.SetColumn(RashiLabelValue5, 1);
@@ -145,7 +145,7 @@ namespace ZALTARA.Views
                 {
                     Padding = new Thickness(2, 0, 0, 0),
                     TextColor = Color.FromRgb(39, 60, 102),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold")
+                    FontAttributes = FontAttributes.Bold
                 };
                 Grid.SetRow(RashiLabelValue6, 4);
                 Grid.SetColumn(RashiLabelValue6, 1);
@@ -170,7 +170,7 @@ namespace ZALTARA.Views
 
                     Padding=new Thickness(2, 0, 0, 0),
                     TextColor = Color.FromRgb(39, 60, 102),
-                    FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold")
+                    FontAttributes = FontAttributes.Bold
                 };
                 Grid.SetRow(RashiLabelValue3, 5);
                 Grid.SetColumn(RashiLabelValue3, 1);

@@ -5,7 +5,7 @@ namespace ZALTARA.Views
 {
 	public partial class MultiTabPage : ContentPage
 	{
-		private static readonly Color SignRowTextColor = new Color(0.15294118225574493, 0.23529411852359772, 0.4000000059604645, 1.0);
+		private static readonly Color SignRowTextColor = Color.FromRgb(39, 60, 102);
 
 		private static DataTemplate CreateSignPointsTemplate()
 		{

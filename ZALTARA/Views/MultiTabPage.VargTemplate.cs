@@ -9,7 +9,7 @@ namespace ZALTARA.Views
         private object LoadVargDataTemplate() {
             Label CreateLabel(string path, int column)
             {
-                var label = new Label { TextColor = Color.FromRgb(039, 060, 102), };
+                var label = new Label { TextColor = Color.FromRgb(39, 60, 102), };
                 label.SetBinding(Label.TextProperty, path);
                 Grid.SetRow(label, 1);
                 Grid.SetColumn(label, column);
@@ -39,15 +39,15 @@ namespace ZALTARA.Views
                     }
                 }
             };
-            var multiTabPage = new Frame {
-                BorderColor = Color.FromRgb(039, 060, 102),
+            var frame = new Frame {
+                BorderColor = Color.FromRgb(39, 60, 102),
                 BackgroundColor = Color.Pink,
                 Content = stack1
             };
             INameScope nameScope = new NameScope();
-            NameScope.SetNameScope(multiTabPage, nameScope);
+            NameScope.SetNameScope(frame, nameScope);
             nameScope.RegisterName("stack1", stack1);
-            return multiTabPage;
+            return frame;
         }
     }
 }

@@ -642,11 +642,6 @@ namespace Xamarin.Forms
     [Flags]
     public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
 
-    public class FontAttributesConverter : TypeConverter
-    {
-        public override object ConvertFromInvariantString(string value) => Enum.Parse(typeof(FontAttributes), value);
-    }
-
     public class FontSizeConverter : TypeConverter
     {
         public override object ConvertFromInvariantString(string value)
