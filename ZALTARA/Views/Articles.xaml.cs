@@ -33,7 +33,7 @@ namespace ZALTARA.Views
                 string contactsJson = await response.Content.ReadAsStringAsync();
                 var Postsdata  = JsonConvert.DeserializeObject<List<Post>>(contactsJson);
 
-                var job = new List<Wordpress1>();
+                var articles = new List<WordpressArticle>();
                 for (int i = 0; i < Postsdata.Count; i++)
                 {
                     var image = Postsdata[i].FeaturedMedia.Value.ToString();
@@ -42,17 +42,17 @@ namespace ZALTARA.Views
                     var Postsdata1 = JsonConvert.DeserializeObject<MediaItem>(contactsJson1);
                     string featuredimg = Postsdata1.SourceUrl;
 
-                    job.Add(new Wordpress1()
+                    articles.Add(new WordpressArticle()
                     {
 
                         title = Postsdata[i].Title.Rendered,
                         featuredImage = featuredimg,
                         content = Postsdata[i].Content.Rendered,
-                        id = (int)Postsdata[i].Id
+                        id = Postsdata[i].Id
 
                     });
                 }
-                Collwordpress.ItemsSource = job;
+                Collwordpress.ItemsSource = articles;
             }
             catch (Exception)
             {
@@ -62,7 +62,7 @@ namespace ZALTARA.Views
 
 
     }
-    class Wordpress1
+    class WordpressArticle
     {
         public int id { get; set; }
         public string title { get; set; }

@@ -252,7 +252,7 @@ namespace ZALTARA.Views
                 }
                 catch (Exception ex)
                 {
-                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 #endregion
@@ -282,14 +282,14 @@ namespace ZALTARA.Views
                 }
                 catch (Exception ex)
                 {
-                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 #endregion
                 #region Mantreswar
                 try
                 {
-                    string urlPlanetHouse1 = "https://api.horoscope-service.example/api/basicphalit?inputdate=" + birthdatetime + "&lat=" + lat + "&lon=" + lon + "&timezone_double=" + timezone_seconds + "&book=Mantreswar"; ;
+                    string urlPlanetHouse1 = "https://api.horoscope-service.example/api/basicphalit?inputdate=" + birthdatetime + "&lat=" + lat + "&lon=" + lon + "&timezone_double=" + timezone_seconds + "&book=Mantreswar";
                     var clientPlanetHouse1 = new HttpClient();
                     var responsePlanetHouse1 = await clientPlanetHouse1.GetAsync(@urlPlanetHouse1);
                     string contactsJsonPlanetHouse1 = await responsePlanetHouse1.Content.ReadAsStringAsync();
@@ -312,7 +312,7 @@ namespace ZALTARA.Views
                 }
                 catch (Exception ex)
                 {
-                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 #endregion
@@ -342,7 +342,7 @@ namespace ZALTARA.Views
                 }
                 catch (Exception ex)
                 {
-                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 #endregion
@@ -390,7 +390,7 @@ namespace ZALTARA.Views
                 }
                 catch (Exception ex)
                 {
-                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                    await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 #endregion
@@ -408,7 +408,7 @@ namespace ZALTARA.Views
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message.ToString(), "OK");
+                await DisplayAlert("Error - ", "जन्मपत्री बनने में कोई समस्या हुई, कृपया इस मेसेज का स्क्रीनशॉट लेलें - " + ex.Message, "OK");
                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
             }
         }

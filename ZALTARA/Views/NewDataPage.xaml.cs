@@ -267,7 +267,7 @@ namespace ZALTARA.Views
 
                 Horo hororecord = new Horo();
                 int userID = Xamarin.Essentials.Preferences.Get("ID", 0);
-                hororecord.userid = userID; ;
+                hororecord.userid = userID;
 
                 hororecord.name = txtusername.Text;
 
@@ -298,9 +298,9 @@ namespace ZALTARA.Views
 
                 hororecord.city = city;
 
-                hororecord.lat = Convert.ToDouble(location.Latitude);
+                hororecord.lat = location.Latitude;
 
-                hororecord.lon = Convert.ToDouble(location.Longitude);
+                hororecord.lon = location.Longitude;
 
                 hororecord.timezone = Convert.ToDouble(txttimezone.Text);
 

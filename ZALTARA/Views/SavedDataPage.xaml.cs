@@ -121,8 +121,7 @@ namespace ZALTARA.Views
 
             string contactsJson = await response.Content.ReadAsStringAsync();
 
-            CityLocation selectedcity = new CityLocation();
-            selectedcity = JsonConvert.DeserializeObject<CityLocation>(contactsJson);
+            CityLocation selectedcity = JsonConvert.DeserializeObject<CityLocation>(contactsJson);
 
             Preferences.Set("store_birthdatetime", inputdate);
             Preferences.Set("store_timezone", selectedcity.timezone);
