@@ -53,5 +53,5 @@ namespace ZALTARA.Views
 
         #endregion
 
-	};
+	}
 }
