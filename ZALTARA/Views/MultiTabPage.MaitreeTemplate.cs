@@ -6,7 +6,7 @@ namespace ZALTARA.Views
 {
     public partial class MultiTabPage : ContentPage
     {
-        internal object LoadDataTemplate()
+        internal object LoadMaitreeDataTemplate()
         {
             return new Frame()
             {

@@ -121,7 +121,7 @@ namespace ZALTARA.Views
                 return frame;
             });
             List_Taara_Chakra.ItemTemplate = new DataTemplate(CreateTaraItemView);
-            Panchadhaa_Maitree.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            Panchadhaa_Maitree.ItemTemplate = new DataTemplate(LoadMaitreeDataTemplate);
             Shodash_Varg.ItemTemplate = new DataTemplate(LoadVargDataTemplate);
             Paarijaat_Maitree.ItemTemplate = CreatePlanetDetailsTemplate();
             Ashtak_Varg.ItemTemplate = CreateSignPointsTemplate();
